@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Resources;
 using System.IO;
-using ProgressTaskList;
 
 namespace ResourceOnlyGenerator
 {
@@ -310,6 +309,28 @@ namespace ResourceOnlyGenerator
 			// The STAThread attribute on Main is required by the folder and file dialogs used
 			// here.
 			Application.Run(new MainForm());
+		}
+
+
+
+
+		/*
+		 * 
+		 * Caption the toolbar buttons and give them their tooltips
+		 * 
+		 */
+		private void Form1_Load(object sender, System.EventArgs e)
+		{
+			this.btnNew.Text				= "&New";
+			this.btnSave.Text				= "&Save";
+			this.btnLoadResourceFile.Text	= "&Load";
+			this.btnDelete.Text				= "&Delete";
+			this.btnReport.Text				= "&Report";
+			this.myToolTip.SetToolTip(this.btnNew, "Start a new resource file");
+			this.myToolTip.SetToolTip(this.btnSave, "Save the pictures into a resx, a resources and a DLL file");
+			this.myToolTip.SetToolTip(this.btnLoadResourceFile, "Load a resx resource file");
+			this.myToolTip.SetToolTip(this.btnDelete, "Delete the selected picture");
+			this.myToolTip.SetToolTip(this.btnReport, "Show the pictures whose files are missing");
 		}
 
 
