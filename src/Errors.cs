@@ -54,7 +54,7 @@ namespace ResourceOnlyGenerator
 																	   this.btnClose});
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
 			this.Name = "Errors";
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Missing pictures";
 			this.Load += new System.EventHandler(this.Errors_Load);
 			this.ResumeLayout(false);

@@ -1,0 +1,94 @@
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ResourceOnlyGenerator.Tests
+{
+	public class SaveTests
+	{
+		/// <summary>Answers Save's folder and file dialogs with the folder and the name icons.</summary>
+		private static Dialogs Save(MainForm main, string backup, params System.Func<Form, bool>[] then)
+		{
+			System.Func<Form, bool>[] answers = new System.Func<Form, bool>[then.Length + 2];
+			answers[0] = f => { Ui.Get<FolderBrowserDialog>(main, "myDirectoryBrowser").SelectedPath = backup; return Ui.Click(f, "OK"); };
+			answers[1] = f => Ui.ChooseFile(f, Path.Combine(backup, "icons.resx"), "Save");
+			then.CopyTo(answers, 2);
+			return new Dialogs(answers);
+		}
+
+		/// <summary>Closes the Task dialog once it shows its three steps done.</summary>
+		private static bool CloseWhenDone(Form f)
+		{
+			if(!(f is Task)) return false;
+			foreach(Control step in Ui.Get<Control>(f, "progressTaskList1").Controls)
+				if(!step.Text.StartsWith("[done]")) return false;
+			return Ui.Click(f, "Close");
+		}
+
+		private static Hashtable Resources(Stream stream)
+		{
+			Hashtable found = new Hashtable();
+			using(ResourceReader reader = new ResourceReader(stream))
+				foreach(DictionaryEntry entry in reader) found[Path.GetFileName((string)entry.Key)] = entry.Value;
+			return found;
+		}
+
+		[Fact]
+		public void SaveWritesResxResourcesAndLinkedDll()
+		{
+			string dir = Ui.Pictures("red.png", "blue.png", "green.png");
+			string backup = Ui.Pictures();
+			using(MainForm main = Ui.Listed(dir, "*.png"))
+			using(Dialogs d = Save(main, backup, CloseWhenDone))
+			{
+				Ui.Click(main, "Save");
+				d.AssertDone();
+			}
+
+			Assert.True(File.Exists(Path.Combine(backup, "icons.resx")));
+			Assembly dll = Assembly.LoadFile(Path.Combine(backup, "icons.resources.dll"));
+			Hashtable found = Resources(dll.GetManifestResourceStream("icons.resources"));
+			Assert.Equal(3, found.Count);
+			foreach(string name in new string[] {"red.png", "blue.png", "green.png"})
+				Assert.IsAssignableFrom<Image>(found[name]);
+		}
+
+		[Fact]
+		public void SaveLeavesOutAndReportsMissingPicture()
+		{
+			string dir = Ui.Pictures("red.png", "blue.png");
+			string backup = Ui.Pictures();
+			ListBox missing = null;
+			using(MainForm main = Ui.Listed(dir, "*.png"))
+			using(Dialogs d = Save(main, backup, CloseWhenDone,
+									f => { missing = Ui.Get<ListBox>(f, "lstMissing"); return Ui.Click(f, "Close"); }))
+			{
+				File.Delete(Path.Combine(dir, "blue.png"));
+				Ui.Click(main, "Save");
+				d.AssertDone();
+			}
+
+			Assert.Equal(Path.Combine(dir, "blue.png"), Assert.Single(missing.Items));
+			Assert.Equal(new string[] {"red.png"}, Resources(File.OpenRead(Path.Combine(backup, "icons.resources"))).Keys);
+			using(ResXResourceReader resx = new ResXResourceReader(Path.Combine(backup, "icons.resx")))
+				foreach(DictionaryEntry entry in resx) Assert.EndsWith("red.png", (string)entry.Key);
+		}
+
+		[Fact]
+		public void SaveWithoutNameSaysSoAndStartsNoTask()
+		{
+			string dir = Ui.Pictures("red.png");
+			using(MainForm main = Ui.Listed(dir, "*.png"))
+			using(Dialogs d = new Dialogs(f => Ui.Click(f, "OK"), f => Ui.Click(f, "Cancel")))
+			{
+				Ui.Click(main, "Save");
+				d.AssertDone();
+				Assert.Equal("The name of the resource file is empty ...", Ui.Get<StatusBarPanel>(main, "myStatusBarPanelError").Text);
+			}
+		}
+	}
+}
