@@ -25,7 +25,9 @@ int GetCORSystemDirectory(char *buffer, int bufferLength, int *length)
 
 	const char *path = get_filename(get_corlib());
 	const char *slash = (path == NULL) ? NULL : strrchr(path, '/');
-	if (slash == NULL || bufferLength < 1)
+	if (slash == NULL)
+		return (int)E_FAIL;
+	if (bufferLength < 1)
 		return (int)E_INSUFFICIENT_BUFFER;
 
 	/* the folder is UTF-8; convert it, leaving room for the terminating zero */

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
@@ -11,9 +12,9 @@ namespace ResourceOnlyGenerator.Tests
 	public class SaveTests
 	{
 		/// <summary>Answers Save's folder and file dialogs with the folder and the name icons.</summary>
-		private static Dialogs Save(MainForm main, string backup, params System.Func<Form, bool>[] then)
+		private static Dialogs Save(MainForm main, string backup, params Func<Form, bool>[] then)
 		{
-			System.Func<Form, bool>[] answers = new System.Func<Form, bool>[then.Length + 2];
+			Func<Form, bool>[] answers = new Func<Form, bool>[then.Length + 2];
 			answers[0] = f => { Ui.Get<FolderBrowserDialog>(main, "myDirectoryBrowser").SelectedPath = backup; return Ui.Click(f, "OK"); };
 			answers[1] = f => Ui.ChooseFile(f, Path.Combine(backup, "icons.resx"), "Save");
 			then.CopyTo(answers, 2);
