@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Linq;
 using System.Drawing;
 using System.IO;
 using System.Resources;
@@ -159,16 +158,16 @@ namespace ResourceOnlyGenerator.Tests
 			using(MainForm main = new MainForm())
 			{
 				main.Show();
-				ListBox missing = null;
+				ArrayList missing = new ArrayList();
 				using(Dialogs d = new Dialogs(f => Ui.ChooseFile(f, resx, "Open"),
-												f => { missing = Ui.Get<ListBox>(f, "lstMissing"); return Ui.Click(f, "Close"); }))
+												Ui.ReadErrors(missing)))
 				{
 					Ui.Click(main, "Load");
 					d.AssertDone();
 				}
 				Assert.Equal("blue|png gone|png red|png", Rows(main));
 				Assert.Equal("3 pictures", Status(main, "myStatusBarPanelNbrImages"));
-				Assert.Equal(new object[] {Path.Combine(dir, "gone.png")}, missing.Items.Cast<object>().ToArray());
+				Assert.Equal(new object[] {Path.Combine(dir, "gone.png")}, missing.ToArray());
 
 				using(Dialogs d = new Dialogs(f => Ui.Click(f, "Cancel")))
 				{
@@ -186,13 +185,13 @@ namespace ResourceOnlyGenerator.Tests
 			{
 				main.Show();
 				AppContextUtility.ImagesMissingCollection.Add("/nowhere/a.png");
-				ListBox missing = null;
-				using(Dialogs d = new Dialogs(f => { missing = Ui.Get<ListBox>(f, "lstMissing"); return Ui.Click(f, "Close"); }))
+				ArrayList missing = new ArrayList();
+				using(Dialogs d = new Dialogs(Ui.ReadErrors(missing)))
 				{
 					Ui.Click(main, "Report");
 					d.AssertDone();
 				}
-				Assert.Equal("/nowhere/a.png", Assert.Single(missing.Items));
+				Assert.Equal("/nowhere/a.png", Assert.Single(missing));
 
 				AppContextUtility.ImagesMissingCollection.Clear();
 				using(Dialogs d = new Dialogs())

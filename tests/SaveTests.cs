@@ -15,7 +15,7 @@ namespace ResourceOnlyGenerator.Tests
 		private static Dialogs Save(MainForm main, string backup, params Func<Form, bool>[] then)
 		{
 			Func<Form, bool>[] answers = new Func<Form, bool>[then.Length + 2];
-			answers[0] = f => { Ui.Get<FolderBrowserDialog>(main, "myDirectoryBrowser").SelectedPath = backup; return Ui.Click(f, "OK"); };
+			answers[0] = Ui.ChooseFolder(main, backup);
 			answers[1] = f => Ui.ChooseFile(f, Path.Combine(backup, "icons.resx"), "Save");
 			then.CopyTo(answers, 2);
 			return new Dialogs(answers);
@@ -63,17 +63,17 @@ namespace ResourceOnlyGenerator.Tests
 		{
 			string dir = Ui.Pictures("red.png", "blue.png");
 			string backup = Ui.Pictures();
-			ListBox missing = null;
+			ArrayList missing = new ArrayList();
 			using(MainForm main = Ui.Listed(dir, "*.png"))
 			using(Dialogs d = Save(main, backup, CloseWhenDone,
-									f => { missing = Ui.Get<ListBox>(f, "lstMissing"); return Ui.Click(f, "Close"); }))
+									Ui.ReadErrors(missing)))
 			{
 				File.Delete(Path.Combine(dir, "blue.png"));
 				Ui.Click(main, "Save");
 				d.AssertDone();
 			}
 
-			Assert.Equal(Path.Combine(dir, "blue.png"), Assert.Single(missing.Items));
+			Assert.Equal(Path.Combine(dir, "blue.png"), Assert.Single(missing));
 			Assert.Equal(new string[] {"red.png"}, Resources(File.OpenRead(Path.Combine(backup, "icons.resources"))).Keys);
 			using(ResXResourceReader resx = new ResXResourceReader(Path.Combine(backup, "icons.resx")))
 				foreach(DictionaryEntry entry in resx) Assert.EndsWith("red.png", (string)entry.Key);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -38,6 +39,18 @@ namespace ResourceOnlyGenerator.Tests
 			return Click(dialog, button);
 		}
 
+		/// <summary>An answer that picks dir in the folder dialog that main opened.</summary>
+		public static Func<Form, bool> ChooseFolder(MainForm main, string dir)
+		{
+			return f => { Get<FolderBrowserDialog>(main, "myDirectoryBrowser").SelectedPath = dir; return Click(f, "OK"); };
+		}
+
+		/// <summary>An answer that copies the Errors dialog's list into missing and closes it.</summary>
+		public static Func<Form, bool> ReadErrors(ArrayList missing)
+		{
+			return f => { missing.AddRange(Get<ListBox>(f, "lstMissing").Items); return Click(f, "Close"); };
+		}
+
 		/// <summary>A new folder holding a small picture under each name.</summary>
 		public static string Pictures(params string[] names)
 		{
@@ -55,7 +68,7 @@ namespace ResourceOnlyGenerator.Tests
 		{
 			MainForm main = new MainForm();
 			main.Show();
-			using(Dialogs d = new Dialogs(f => { Get<FolderBrowserDialog>(main, "myDirectoryBrowser").SelectedPath = dir; return Click(f, "OK"); }))
+			using(Dialogs d = new Dialogs(ChooseFolder(main, dir)))
 			{
 				Click(main, "Open");
 				d.AssertDone();
