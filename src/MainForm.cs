@@ -488,6 +488,8 @@ namespace ResourceOnlyGenerator
 					// This drops the 5 characters of ".resx", so "icons.resx" becomes "icons".
 					AppContextUtility.ResxFileName			= fName.Name.Substring(0, fName.Name.Length - 5);
 				}
+				else
+					AppContextUtility.ResxFileName			= string.Empty;
 
 				// resource name is not empty
 				if(AppContextUtility.ResxFileName != string.Empty)

@@ -83,12 +83,19 @@ namespace ResourceOnlyGenerator.Tests
 		public void SaveWithoutNameSaysSoAndStartsNoTask()
 		{
 			string dir = Ui.Pictures("red.png");
+			string backup = Ui.Pictures();
 			using(MainForm main = Ui.Listed(dir, "*.png"))
-			using(Dialogs d = new Dialogs(f => Ui.Click(f, "OK"), f => Ui.Click(f, "Cancel")))
 			{
-				Ui.Click(main, "Save");
-				d.AssertDone();
+				// the name of an earlier save is not taken again
+				using(Dialogs d = Save(main, backup, CloseWhenDone)) Ui.Click(main, "Save");
+				File.Delete(Path.Combine(backup, "icons.resx"));
+				using(Dialogs d = new Dialogs(f => Ui.Click(f, "OK"), f => Ui.Click(f, "Cancel")))
+				{
+					Ui.Click(main, "Save");
+					d.AssertDone();
+				}
 				Assert.Equal("The name of the resource file is empty ...", Ui.Get<StatusBarPanel>(main, "myStatusBarPanelError").Text);
+				Assert.False(File.Exists(Path.Combine(backup, "icons.resx")));
 			}
 		}
 	}
