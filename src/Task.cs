@@ -161,11 +161,11 @@ namespace ResourceOnlyGenerator
 				GenerateResXFile(AppContextUtility.ResxFileName);
 				// Each NextTask call follows the TaskItems order set in Load, so the steps must
 				// stay in that sequence.
-				progressTaskList1.NextTask(); // advance to the next item
+				this.Invoke(new MethodInvoker(progressTaskList1.NextTask)); // advance to the next item
 				
 				// create a resource file
 				GenerateResourceFile(AppContextUtility.ResxFileName);
-				progressTaskList1.NextTask(); // advance to the next item
+				this.Invoke(new MethodInvoker(progressTaskList1.NextTask)); // advance to the next item
 
 				// create the DLL assembly via Asselmbly Linker command line compiler "Al.exe"
 				StringBuilder systemDirectory = new StringBuilder(1024);
@@ -204,7 +204,7 @@ namespace ResourceOnlyGenerator
 				p.WaitForExit();
 						
 				// this is a last step task
-				progressTaskList1.NextTask();
+				this.Invoke(new MethodInvoker(progressTaskList1.NextTask));
 			}
 			// catch all file not found situations
 			catch (FileNotFoundException fnfe)

@@ -44,15 +44,10 @@ namespace Ibenza.UI.Winforms
 		}
 
 		/// <summary>
-		/// Marks the running task done and the next one running; may be called from any thread.
+		/// Marks the running task done and the next one running.
 		/// </summary>
 		public void NextTask()
 		{
-			if(this.InvokeRequired)
-			{
-				this.Invoke(new MethodInvoker(this.NextTask));
-				return;
-			}
 			this.current++;
 			this.ShowState();
 		}
