@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Text;
 using System.Drawing;
 using System.Windows.Forms;
@@ -234,32 +235,44 @@ namespace ResourceOnlyGenerator
 
 			int index;
 			string strItem = "";
+			// Names are told apart without regard to case, as the resource writer does.
+			Hashtable names = new Hashtable(StringComparer.OrdinalIgnoreCase);
 			
-			foreach (string s in AppContextUtility.ImagesCollection)
+			try
 			{
-				if (File.Exists(s))
+				foreach (string s in AppContextUtility.ImagesCollection)
 				{
-					// retreive file name from the path
-					index = s.LastIndexOf("\\");
-					// When there is no backslash, index is -1 and the whole string is kept. For
-					// example, "C:\img\a.png" becomes "a.png". Files with the same name in
-					// different folders map to the same resource name.
-					strItem = s.Substring(index+1, s.Length-(index+1));
-				
-					Image img = Image.FromFile(s);
+					if (File.Exists(s))
+					{
+						// retreive file name from the path
+						index = s.LastIndexOf("\\");
+						// When there is no backslash, index is -1 and the whole string is kept. For
+						// example, "C:\img\a.png" becomes "a.png". A picture whose name a picture of
+						// another folder already has keeps its full path as its name.
+						strItem = s.Substring(index+1, s.Length-(index+1));
+						if (names.Contains(strItem)) strItem = s;
+						names[strItem] = s;
+					
+						Image img = Image.FromFile(s);
 
-					// add image into resource
-					reswriter.AddResource(strItem, (Image)img);
-				}
-				else
-				{
-					// Missing files are recorded only in this first pass. GenerateResourceFile
-					// skips them without adding them again, so each appears once in the list.
-					AppContextUtility.ImagesMissingCollection.Add(s);
+						// add image into resource
+						reswriter.AddResource(strItem, (Image)img);
+						// the writer has stored the picture, so its file is let go
+						img.Dispose();
+					}
+					else
+					{
+						// Missing files are recorded only in this first pass. GenerateResourceFile
+						// skips them without adding them again, so each appears once in the list.
+						AppContextUtility.ImagesMissingCollection.Add(s);
+					}
 				}
 			}
-			// The .resx file is only written out in full once the writer is closed.
-			reswriter.Close();
+			finally
+			{
+				// The .resx file is only written out in full once the writer is closed.
+				reswriter.Close();
+			}
 		}
 
 		///<summary>
@@ -273,23 +286,37 @@ namespace ResourceOnlyGenerator
 			string strItem ="";
 
 			ResourceWriter resRes = new ResourceWriter(res);
+			Hashtable names = new Hashtable(StringComparer.OrdinalIgnoreCase);
+			// The writer reads the pictures only when it is closed, so they are let go after that.
+			ArrayList images = new ArrayList();
 
-			foreach (string s in AppContextUtility.ImagesCollection)
+			try
 			{
-				if (File.Exists(s))
+				foreach (string s in AppContextUtility.ImagesCollection)
 				{
-					// retreive file name from the path
-					index = s.LastIndexOf("\\");
-					strItem = s.Substring(index+1, s.Length-(index+1));
-				
-					Image img = Image.FromFile(s);
+					if (File.Exists(s))
+					{
+						// retreive file name from the path
+						index = s.LastIndexOf("\\");
+						strItem = s.Substring(index+1, s.Length-(index+1));
+						// the same names as in the .resx file
+						if (names.Contains(strItem)) strItem = s;
+						names[strItem] = s;
+					
+						Image img = Image.FromFile(s);
+						images.Add(img);
 
-					// add image into resource
-					resRes.AddResource(strItem, (Image)img);
+						// add image into resource
+						resRes.AddResource(strItem, (Image)img);
+					}
 				}
 			}
-			// Closing writes the binary file that the linker then embeds.
-			resRes.Close();
+			finally
+			{
+				// Closing writes the binary file that the linker then embeds.
+				resRes.Close();
+				foreach (Image img in images) img.Dispose();
+			}
 		}
 	}
 }
