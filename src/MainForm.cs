@@ -597,9 +597,9 @@ namespace ResourceOnlyGenerator
 						FileInfo fInfoImage		= new FileInfo(entry.Key.ToString());
 						string[] arrSubItems	= new string[2];
 						// Resource keys are taken as file paths, and name and extension are split
-						// the same way as for folder scans.
-						arrSubItems[0]			= fInfoImage.Name.Substring(0, fInfoImage.Name.LastIndexOf("."));
-						arrSubItems[1]			= fInfoImage.Extension.Remove(0, 1);
+						// at the last dot as for folder scans; a key with no dot has no extension.
+						arrSubItems[0]			= Path.GetFileNameWithoutExtension(fInfoImage.Name);
+						arrSubItems[1]			= fInfoImage.Extension.TrimStart('.');
 						System.Windows.Forms.ListViewItem lvItem	= new System.Windows.Forms.ListViewItem(arrSubItems);
 						this.mylvwResource.Items.Add(lvItem);
 						
