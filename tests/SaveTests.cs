@@ -87,7 +87,11 @@ namespace ResourceOnlyGenerator.Tests
 			using(MainForm main = Ui.Listed(dir, "*.png"))
 			{
 				// the name of an earlier save is not taken again
-				using(Dialogs d = Save(main, backup, CloseWhenDone)) Ui.Click(main, "Save");
+				using(Dialogs d = Save(main, backup, CloseWhenDone))
+				{
+					Ui.Click(main, "Save");
+					d.AssertDone();
+				}
 				File.Delete(Path.Combine(backup, "icons.resx"));
 				using(Dialogs d = new Dialogs(f => Ui.Click(f, "OK"), f => Ui.Click(f, "Cancel")))
 				{
