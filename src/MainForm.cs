@@ -288,7 +288,7 @@ namespace ResourceOnlyGenerator
 			this.Name = "MainForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Resource Only Assembly Generator by Sample Author";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.MainForm_Load);
 			this.grpSettings.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.myStatusBarPanelError)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.myStatusBarPanelNbrImages)).EndInit();
@@ -319,7 +319,7 @@ namespace ResourceOnlyGenerator
 		 * Caption the toolbar buttons and give them their tooltips
 		 * 
 		 */
-		private void Form1_Load(object sender, System.EventArgs e)
+		private void MainForm_Load(object sender, System.EventArgs e)
 		{
 			this.btnNew.Text				= "&New";
 			this.btnSave.Text				= "&Save";

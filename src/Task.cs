@@ -106,13 +106,13 @@ namespace ResourceOnlyGenerator
 			this.Name = "Task";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Please wait ...";
-			this.Load += new System.EventHandler(this.TaskBar_Load);
+			this.Load += new System.EventHandler(this.Task_Load);
 			this.ResumeLayout(false);
 
 		}
 		#endregion
 
-		private void TaskBar_Load(object sender, System.EventArgs e)
+		private void Task_Load(object sender, System.EventArgs e)
 		{
 			progressTaskList1 = new ProgressTaskList();
 			progressTaskList1.AutoScroll = true;
