@@ -198,11 +198,9 @@ namespace ResourceOnlyGenerator
 				psi.Arguments                 = " /embed:\"" + safeName + ".resources\" /out:\"" + safeName + ".resources.dll\"";  
 				psi.WindowStyle               = ProcessWindowStyle.Hidden;
                              
-				Process p; // the linker process
-				p = Process.Start(psi);
 				// Block this worker until the linker ends, so the last task only completes after
 				// the DLL step has run.
-				p.WaitForExit();
+				Process.Start(psi).WaitForExit();
 						
 				// this is a last step task
 				this.Invoke(new MethodInvoker(progressTaskList1.NextTask));
@@ -256,7 +254,7 @@ namespace ResourceOnlyGenerator
 						Image img = Image.FromFile(s);
 
 						// add image into resource
-						reswriter.AddResource(strItem, (Image)img);
+						reswriter.AddResource(strItem, img);
 						// the writer has stored the picture, so its file is let go
 						img.Dispose();
 					}
@@ -307,7 +305,7 @@ namespace ResourceOnlyGenerator
 						images.Add(img);
 
 						// add image into resource
-						resRes.AddResource(strItem, (Image)img);
+						resRes.AddResource(strItem, img);
 					}
 				}
 			}
