@@ -283,7 +283,7 @@ namespace ResourceOnlyGenerator
 			int index;
 			string strItem ="";
 
-			ResourceWriter resRes = new ResourceWriter(res);
+			ResourceWriter resourceWriter = new ResourceWriter(res);
 			Hashtable names = new Hashtable(StringComparer.OrdinalIgnoreCase);
 			// The writer reads the pictures only when it is closed, so they are let go after that.
 			ArrayList images = new ArrayList();
@@ -305,14 +305,14 @@ namespace ResourceOnlyGenerator
 						images.Add(img);
 
 						// add image into resource
-						resRes.AddResource(strItem, img);
+						resourceWriter.AddResource(strItem, img);
 					}
 				}
 			}
 			finally
 			{
 				// Closing writes the binary file that the linker then embeds.
-				resRes.Close();
+				resourceWriter.Close();
 				foreach (Image img in images) img.Dispose();
 			}
 		}
