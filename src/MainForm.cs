@@ -676,7 +676,6 @@ namespace ResourceOnlyGenerator
 			// Shared state is reset before the controls, so both describe an empty session.
 			AppContextUtility.ImagesCollection.Clear();
 			AppContextUtility.DirectorySource				= string.Empty;
-			AppContextUtility.ImagesCollection.Clear();
 			AppContextUtility.ImagesMissingCollection.Clear();
 			AppContextUtility.ResxFileName					= string.Empty;
 			this.mytxtResourceDirectory.Text				= string.Empty;
